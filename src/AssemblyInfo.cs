@@ -34,3 +34,6 @@ using System.Runtime.InteropServices;
 // 既定値にすることができます:
 [assembly: AssemblyVersion("1.0.3.0")]
 [assembly: AssemblyFileVersion("1.0.3")]
+
+// テストから内部クラスを参照する
+[assembly: InternalsVisibleTo("LCRLink.Tests")]
