@@ -74,7 +74,7 @@ namespace LCRLinkSoft.Tests
                         }
                         catch (Exception ex)
                         {
-                            failure = failure ?? ex;
+                            failure = ex;
                         }
                     }
                     else if (failure != null || ++idleTicks > 20)
