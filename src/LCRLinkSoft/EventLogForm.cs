@@ -343,7 +343,7 @@ namespace LCRLinkSoft
                 double uBaseValue = upperBaseValue;
                 double lBaseValue = lowerBaseValue;
 
-                if ((this.upperComboBox.SelectedIndex < Units.ascii.Length) && (this.lowerComboBox.SelectedIndex < Units.ascii.Length))
+                if ((this.upperComboBox.SelectedIndex >= 0) && (this.upperComboBox.SelectedIndex < Units.ascii.Length) && (this.lowerComboBox.SelectedIndex >= 0) && (this.lowerComboBox.SelectedIndex < Units.ascii.Length))
                 {
                     String upperUint = Units.ascii[this.upperComboBox.SelectedIndex];
                     String lowerUint = Units.ascii[this.lowerComboBox.SelectedIndex];

@@ -160,7 +160,8 @@ namespace LCRLinkSoft
                 }
                 catch (Exception e)
                 {
-                    // On a read or parse failure the current Instance stays as it was.
+                    // On a read or parse failure the defaults are used.
+                    Instance.setDefault();
                     MessageBox.Show(e.Message,APP.NAME,MessageBoxButtons.OK,
                         MessageBoxIcon.Warning);
                 }
@@ -183,6 +184,10 @@ namespace LCRLinkSoft
                     XmlSerializer serializer =
                                 new XmlSerializer(typeof(SettingData));
                     serializer.Serialize(fs, Instance);
+                    fs.Close();
+
+                    // create new xml file
+                    File.Copy(fname, GetSettingPath());
                 }
                 catch (Exception e)
                 {
@@ -196,9 +201,6 @@ namespace LCRLinkSoft
                         fs.Close();
                     }
                 }
-
-                // create new xml file
-                File.Copy(fname, GetSettingPath());
             }
         }
         /// <summary>
@@ -236,7 +238,7 @@ namespace LCRLinkSoft
         private static string GetSettingPath()
         {
             String dir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-            String fname = (@".\") + Application.ProductName + ("_config");
+            String fname = Path.Combine(dir, Application.ProductName + ("_config"));
 
             return fname;
         }
@@ -245,7 +247,7 @@ namespace LCRLinkSoft
         private static string GetDefaultSettingPath()
         {
             String dir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-            String fname = (@".\") + Application.ProductName + ("_default");
+            String fname = Path.Combine(dir, Application.ProductName + ("_default"));
 
             return fname;
         }

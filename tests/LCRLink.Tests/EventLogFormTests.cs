@@ -97,6 +97,7 @@ namespace LCRLinkSoft.Tests
         [Theory]
         [InlineData("1", Units.kOhm, "1000", Units.Ohm, "UpperLimitIsSmallerThanLowerLimit", "UpperLimitMustIsLargerThanLowerLimit")]
         [InlineData("1", Units.mH, "1", Units.pF, "UnitOfUpperIsDifferentFromLower", "UnitOfUpperMustIsTheSameLower")]
+        [InlineData("2", -1, "1", Units.Ohm, "UnitOfUpperIsDifferentFromLower", "UnitOfUpperMustIsTheSameLower")]
         [InlineData("abc", Units.Ohm, "1", Units.Ohm, "UpperLimitIsInvalid", null)]
         [InlineData("2", Units.Ohm, "abc", Units.Ohm, "LowerLimitIsInvalid", null)]
         public void OkRefusesWrongLimitsAndSavesNothing(string upper, int upperUnit, string lower, int lowerUnit, string what, string must)

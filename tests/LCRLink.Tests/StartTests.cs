@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -36,6 +38,21 @@ namespace LCRLinkSoft.Tests
                 Assert.False(saved.UpperValid || saved.LowerValid || saved.UpperBelow || saved.LowerOver);
                 Assert.Null(saved.ComName);
             }
+        }
+
+        [Fact]
+        public void StartWhereTheSettingsCannotBeWrittenWarnsAndRunsOnTheDefaults()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Folder, "missing"));
+
+            Ui.Drive(() => typeof(MainForm).Assembly.EntryPoint.Invoke(null, null),
+                () => Assert.StartsWith(APP.NAME + ": ", Ui.CloseMessageBox()),
+                () =>
+                {
+                    MainForm main = Application.OpenForms.OfType<MainForm>().Single();
+                    Assert.Equal("イベント記録", Ui.Field<ToolStripMenuItem>(main, "eventRecordMenuItem").Text);
+                    main.Close();
+                });
         }
     }
 }

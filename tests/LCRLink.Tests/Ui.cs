@@ -14,17 +14,20 @@ using Xunit;
 namespace LCRLinkSoft.Tests
 {
     /// <summary>
-    /// 設定ファイルはカレントフォルダに書かれるので、テストごとに空の作業フォルダで動かす
+    /// 設定ファイルはアプリケーションデータのフォルダ(mono では XDG_CONFIG_HOME)に書かれるので、
+    /// テストごとに空のフォルダをそこにして、作業フォルダはその下の別のフォルダにする
     /// </summary>
     public abstract class WorkFolder : IDisposable
     {
         private readonly string previous = Environment.CurrentDirectory;
+        private readonly string previousConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         protected readonly string Folder = Path.Combine(Path.GetTempPath(), "LCRLink.Tests." + Guid.NewGuid().ToString("N"));
 
         protected WorkFolder()
         {
-            Directory.CreateDirectory(Folder);
-            Environment.CurrentDirectory = Folder;
+            Directory.CreateDirectory(Path.Combine(Folder, "work"));
+            Environment.CurrentDirectory = Path.Combine(Folder, "work");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder);
             SettingData.Instance = null;
             ResourceMng.Instance = null;
         }
@@ -32,6 +35,7 @@ namespace LCRLinkSoft.Tests
         public void Dispose()
         {
             Environment.CurrentDirectory = previous;
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", previousConfig);
             Directory.Delete(Folder, true);
         }
 
