@@ -345,14 +345,14 @@ namespace LCRLinkSoft
 
                 if ((this.upperComboBox.SelectedIndex >= 0) && (this.upperComboBox.SelectedIndex < Units.ascii.Length) && (this.lowerComboBox.SelectedIndex >= 0) && (this.lowerComboBox.SelectedIndex < Units.ascii.Length))
                 {
-                    String upperUint = Units.ascii[this.upperComboBox.SelectedIndex];
-                    String lowerUint = Units.ascii[this.lowerComboBox.SelectedIndex];
+                    String upperUnit = Units.ascii[this.upperComboBox.SelectedIndex];
+                    String lowerUnit = Units.ascii[this.lowerComboBox.SelectedIndex];
 
                     // 同じ単位に変換する
-                    CommonTools.Instance.convertValueUnit(lowerBaseValue, lowerUint, out lBaseValue, out lowerUint);
-                    CommonTools.Instance.convertValueUnit(uBaseValue, upperUint, out uBaseValue, out upperUint);
+                    CommonTools.Instance.convertValueUnit(lowerBaseValue, lowerUnit, out lBaseValue, out lowerUnit);
+                    CommonTools.Instance.convertValueUnit(uBaseValue, upperUnit, out uBaseValue, out upperUnit);
 
-                    if (upperUint == null || lowerUint == null || !(lowerUint == upperUint))
+                    if (upperUnit == null || lowerUnit == null || !(lowerUnit == upperUnit))
                     {
                         MessageBox.Show(ResourceMng.Instance.resMgr.GetString("UnitOfUpperIsDifferentFromLower") +
                             "\n" + ResourceMng.Instance.resMgr.GetString("UnitOfUpperMustIsTheSameLower"),
