@@ -258,7 +258,7 @@ namespace LCRLinkSoft
         public void setDefault()
         {
             //Intervalはコンボボックスのインデックスとして保持するので注意が必要
-            IntervalIndex = 0;      // 高速測定(Fast)
+            IntervalIndex = INTERVAL.FAST;      // 高速測定(Fast)
             IntervalValue = 1;
             UpperValue = 0.0;
             LowerValue = 0.0;
@@ -268,8 +268,8 @@ namespace LCRLinkSoft
             UpperBelow = false;
             LowerOver = false;
             LowerBelow = true;
-            UpperUnit = 0;
-            LowerUnit = 0;
+            UpperUnit = Units.Ohm;
+            LowerUnit = Units.Ohm;
             Language = LANGUAGE.JAPANESE;
         }
         #endregion
