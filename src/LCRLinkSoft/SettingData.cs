@@ -238,18 +238,14 @@ namespace LCRLinkSoft
         private static string GetSettingPath()
         {
             String dir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-            String fname = Path.Combine(dir, Application.ProductName + ("_config"));
-
-            return fname;
+            return Path.Combine(dir, Application.ProductName + "_config");
         }
         #region パブリック メソッド
         /// ファイルが無い場合
         private static string GetDefaultSettingPath()
         {
             String dir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-            String fname = Path.Combine(dir, Application.ProductName + ("_default"));
-
-            return fname;
+            return Path.Combine(dir, Application.ProductName + "_default");
         }
 
         /// <summary>
